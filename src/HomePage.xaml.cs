@@ -334,7 +334,7 @@ namespace NumerosDeLaSuerteNS
 
 						NumeroJackPotLoto.IsVisible = true;
 
-						var cSB = GeneradorNumeros.GenerateRandom(1, 0, 17);
+						var cSB = GeneradorNumeros.GenerateRandom(1, 1, 17);
 						var sb = string.Empty;
 						sb = "SB:" + cSB[0];
 
