@@ -156,7 +156,7 @@ namespace NumerosDeLaSuerteNS.Tests
         }
 
         [Fact]
-        public void CompartirQuiniela_CompartElNumeroMostrado()
+        public void CompartirQuiniela_ComparteElNumeroMostrado()
         {
             var pagina = Iniciar();
             Tocar(pagina, "DameSuerteQuiniela");
@@ -231,7 +231,7 @@ namespace NumerosDeLaSuerteNS.Tests
         }
 
         [Fact]
-        public void CompartirJuego_CompartLoGuardadoYNadaSinGuardar()
+        public void CompartirJuego_ComparteLoGuardadoYNadaSinGuardar()
         {
             var pagina = Iniciar();
             var compartir = pagina.Children[1].Descendants().OfType<ImageButton>().Single();
