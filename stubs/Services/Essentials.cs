@@ -21,13 +21,15 @@ namespace Xamarin.Essentials
 
         public static string Get(string key, string defaultValue)
         {
-            return File.Exists(Ruta(key)) ? File.ReadAllText(Ruta(key)) : defaultValue;
+            var ruta = Ruta(key);
+            return File.Exists(ruta) ? File.ReadAllText(ruta) : defaultValue;
         }
 
         public static void Set(string key, string value)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(Ruta(key)));
-            File.WriteAllText(Ruta(key), value);
+            var ruta = Ruta(key);
+            Directory.CreateDirectory(Path.GetDirectoryName(ruta));
+            File.WriteAllText(ruta, value);
         }
     }
 
