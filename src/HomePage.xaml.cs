@@ -180,10 +180,9 @@ namespace NumerosDeLaSuerteNS
 			}
 
 			//Se registra la final
-			var indexCifras = CantCifras.SelectedIndex;
 			// The last value is saved under a key per digit count, so switching the picker shows
 			// the pick for that count. An index outside 0 to 4 saves nothing.
-			switch (indexCifras)
+			switch (CantCifras.SelectedIndex)
 			{
 				case 0:
 					FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionQuinielaUnaCifra, numero);
@@ -265,8 +264,7 @@ namespace NumerosDeLaSuerteNS
 					{
 						numero += "-";
 					}
-					var formatNum = FuncionesGlobales.CompletarConCeros(n.ToString(), 2);
-					numero += formatNum;
+					numero += FuncionesGlobales.CompletarConCeros(n.ToString(), 2);
 				}
 
 				NumeroQuiniLoto.Text = numero;
@@ -299,11 +297,9 @@ namespace NumerosDeLaSuerteNS
 
 						// Two jackpot values are drawn with an exclusive upper bound of 10,
 						// sorted, and shown as "J1:a J2:b".
-						var jPot = GeneradorNumeros.GenerateRandom(2, 0, 10);
-						jPot = jPot.OrderBy(p => p).ToList();
+						var jPot = GeneradorNumeros.GenerateRandom(2, 0, 10).OrderBy(p => p).ToList();
 
-						var jPostr = string.Empty;
-						jPostr = "J1:" + jPot[0] + " " + "J2:" + jPot[1];
+						var jPostr = "J1:" + jPot[0] + " " + "J2:" + jPot[1];
 
 						NumeroJackPotLoto.Text = jPostr;
 						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionLoto, numero);
@@ -335,8 +331,7 @@ namespace NumerosDeLaSuerteNS
 						NumeroJackPotLoto.IsVisible = true;
 
 						var cSB = GeneradorNumeros.GenerateRandom(1, 1, 17);
-						var sb = string.Empty;
-						sb = "SB:" + cSB[0];
+						var sb = "SB:" + cSB[0];
 
 						NumeroJackPotLoto.Text = sb;
 						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionBaloto, numero);
@@ -361,10 +356,8 @@ namespace NumerosDeLaSuerteNS
 
 						// Two stars are drawn with an exclusive upper bound of 13, giving 1 to 12,
 						// and sorted so E1 is not greater than E2.
-						var cEstrellas = GeneradorNumeros.GenerateRandom(2, 1, 13);
-						cEstrellas = cEstrellas.OrderBy(p => p).ToList();
-						var estrellas = string.Empty;
-						estrellas = "E1:" + cEstrellas[0] + " " + "E2:" + cEstrellas[1];
+						var cEstrellas = GeneradorNumeros.GenerateRandom(2, 1, 13).OrderBy(p => p).ToList();
+						var estrellas = "E1:" + cEstrellas[0] + " " + "E2:" + cEstrellas[1];
 						NumeroJackPotLoto.Text = estrellas;
 						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionEuromillones, numero);
 						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionEstrellasEuromillones, estrellas);
@@ -381,10 +374,8 @@ namespace NumerosDeLaSuerteNS
 						// One PowerBall is drawn with an exclusive upper bound of 27, giving 1 to
 						// 26.
 						var cPowerBall = GeneradorNumeros.GenerateRandom(1, 1, 27);
-						var cEstrellas = cPowerBall.OrderBy(p => p).ToList();
 
-						var estrellas = string.Empty;
-						estrellas = "PB:" + cPowerBall[0];
+						var estrellas = "PB:" + cPowerBall[0];
 
 						NumeroJackPotLoto.Text = estrellas;
 						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionNumerosPowerBall, numero);
@@ -401,10 +392,8 @@ namespace NumerosDeLaSuerteNS
 						// One extra number is drawn with an exclusive upper bound of 16, giving 1
 						// to 15. It is stored without a prefix.
 						var cExtra = GeneradorNumeros.GenerateRandom(1, 1, 16);
-						var cEstrellas = cExtra.OrderBy(p => p).ToList();
 
-						var estrellas = string.Empty;
-						estrellas = cExtra[0].ToString();
+						var estrellas = cExtra[0].ToString();
 
 						NumeroJackPotLoto.Text = estrellas;
 						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionMegaMillions, numero);

@@ -110,10 +110,7 @@ namespace NumerosDeLaSuerteNS.Helpers
         /// </summary>
         public static string LeerSetting(SettingsKey key)
         {
-            string result = string.Empty;
-            result = Preferences.Get(key.ToString(), SettingsDefault);
-
-            return result;
+            return Preferences.Get(key.ToString(), SettingsDefault);
         }
 
         public static void BorrarHistorial()
