@@ -375,12 +375,12 @@ namespace NumerosDeLaSuerteNS
 						// 26.
 						var cPowerBall = GeneradorNumeros.GenerateRandom(1, 1, 27);
 
-						var estrellas = "PB:" + cPowerBall[0];
+						var powerBall = "PB:" + cPowerBall[0];
 
-						NumeroJackPotLoto.Text = estrellas;
+						NumeroJackPotLoto.Text = powerBall;
 						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionNumerosPowerBall, numero);
-						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionPowerBall, estrellas);
-						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionNumerosPowerBallMasPB, numero + " " + estrellas);
+						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionPowerBall, powerBall);
+						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionNumerosPowerBallMasPB, numero + " " + powerBall);
 						break;
 					}
 				case 8:
@@ -393,12 +393,12 @@ namespace NumerosDeLaSuerteNS
 						// to 15. It is stored without a prefix.
 						var cExtra = GeneradorNumeros.GenerateRandom(1, 1, 16);
 
-						var estrellas = cExtra[0].ToString();
+						var adicional = cExtra[0].ToString();
 
-						NumeroJackPotLoto.Text = estrellas;
+						NumeroJackPotLoto.Text = adicional;
 						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionMegaMillions, numero);
-						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionMegaMillionsAdicional, estrellas);
-						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionMegaMillionsMasAdicional, numero + " " + estrellas);
+						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionMegaMillionsAdicional, adicional);
+						FuncionesGlobales.GrabarSetting(SettingsKey.UltimaPrediccionMegaMillionsMasAdicional, numero + " " + adicional);
 						break;
 					}
 			}
